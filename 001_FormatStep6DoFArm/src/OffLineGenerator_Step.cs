@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using EltaFen;
-using FUMath;
+using MyMath;
 
 namespace Format_Step6DoFArm
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using System.IO;
 using EltaFen;
-using FUCore;
+using MyCore;
 using Rhino.Geometry;
 using MyMath;
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using DalveLix.Entity;
 using EltaFen.Entity;
 
-using Grasshopper;
 using Grasshopper.Kernel;
-using GH_IO.Serialization;
 using Rhino.Geometry;
 
 namespace EltaFen

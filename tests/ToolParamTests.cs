@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using EltaFen;
+using EltaFen.Entity;
+using Example;
+using Grasshopper.Kernel;
+using Xunit;
+
+namespace Tests
+{
+    public class ToolParamTests
+    {
+        [Fact]
+        public void RegistersAndCancelsBothPromptsKeepingItsData()
+        {
+            Tool_Param param = new Tool_Param();
+            Assert.Equal(new[] { "Tool", "Tool", "Robot tool", "SELLAVIA", "Params" },
+                new[] { param.Name, param.NickName, param.Description, param.Category, param.SubCategory });
+            Assert.Equal(new Guid("a9986c47-9518-4075-bf20-32efc915e688"), param.ComponentGuid);
+            Assert.Equal(GH_Exposure.primary, param.Exposure);
+            Assert.Null(param.DisplayIcon);
+
+            ToolParamType tool = new ToolParamType { Tool = Scene.Robot().Tool };
+            param.PersistentData.Add(tool);
+            Assert.Equal(GH_GetterResult.cancel, param.SetOne());
+            Assert.Equal(GH_GetterResult.cancel, param.SetSeveral());
+            Assert.Equal(new List<ToolParamType> { tool }, param.PersistentData);
+        }
+    }
+
+    public class CommonTests
+    {
+        [Fact]
+        public void MyToStringIgnoresTheCurrentCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal("125.000", (0.125 * 1000).MyToString(3));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+    }
+}
