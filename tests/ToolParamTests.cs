@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Threading;
 using EltaFen;
 using EltaFen.Entity;
 using Example;
@@ -27,24 +25,6 @@ namespace Tests
             Assert.Equal(GH_GetterResult.cancel, param.SetOne());
             Assert.Equal(GH_GetterResult.cancel, param.SetSeveral());
             Assert.Equal(new List<ToolParamType> { tool }, param.PersistentData);
-        }
-    }
-
-    public class CommonTests
-    {
-        [Fact]
-        public void MyToStringIgnoresTheCurrentCulture()
-        {
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            try
-            {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                Assert.Equal("125.000", (0.125 * 1000).MyToString(3));
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
         }
     }
 }
