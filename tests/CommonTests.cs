@@ -1,5 +1,3 @@
-using System.Globalization;
-using System.Threading;
 using EltaFen;
 using Xunit;
 
@@ -10,16 +8,7 @@ namespace Tests
         [Fact]
         public void MyToStringIgnoresTheCurrentCulture()
         {
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            try
-            {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                Assert.Equal("125.000", (0.125 * 1000).MyToString(3));
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            Culture.German(() => Assert.Equal("125.000", (0.125 * 1000).MyToString(3)));
         }
     }
 }

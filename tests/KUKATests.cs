@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using EltaFen;
 using Example;
 using Format_KUKA6DoFArm;
 using Xunit;
@@ -22,6 +24,24 @@ namespace Tests
             Assert.Equal(";FOLD STARTPOSITIONBCO SPEED IS 25%", lines[9]);
             Assert.Equal(Tool, lines[14]);
             return lines.Skip(16).ToArray();
+        }
+
+        /// <summary>
+        /// Writes a LIN and a wait followed by a joint move at 37.5 %, where the culture uses decimal
+        /// commas, and returns the lines after the start fold and the speed fold.
+        /// </summary>
+        static string[] LinAndWaitBeforeJointMove(Func<List<X_CMD_Computed>, OffLineGenerator> writer)
+        {
+            List<X_CMD_Computed> all = Scene.Computed(true);
+            ((X_CMD_Joint_Computed)all[0]).Joint_Vel_Line_m_s = 0.375;
+            string dir = TempDir.New();
+            Culture.German(() => writer(new List<X_CMD_Computed> { all[2], all[6], all[0] }).Generate("KUKAProg", dir));
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "KUKAProg.src"));
+            Assert.Equal(";FOLD STARTPOSITIONBCO SPEED IS 37.5%", lines[9]);
+            Assert.Equal("BAS (#PTP_PARAMS,37.5)", lines[12]);
+            Assert.Equal(";ENDFOLD", lines[16]);
+            return lines.Skip(25).ToArray();
         }
 
         [Fact]
@@ -64,6 +84,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ExtWriterKeepsCommandsBeforeTheFirstJointMove()
+        {
+            Dictionary<string, int> map = new Dictionary<string, int>
+            {
+                { "A1", 0 }, { "A2", 1 }, { "A3", 2 }, { "A4", 3 }, { "A5", 4 }, { "A6", 5 }, { "E1", 6 }, { "E2", 7 }
+            };
+            Assert.Equal(new[]
+            {
+                "LIN {X 600.00, Y 100.00, Z 400.00, A 45.000, B 0.000, C 35.264, E1 1000.000, E2 45.000, E3 0, E4 0} C_DIS",
+                "WAIT SEC 1.500",
+                "PTP {A1 0.000, A2 -90.000, A3 90.000, A4 0.000, A5  90.000, A6 0.000, E1 500.000, E2 30.000, E3 0, E4 0} C_PTP",
+                ";ENDFOLD",
+                "END",
+            }, LinAndWaitBeforeJointMove(cmds => new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), cmds, map)));
+        }
+
+        [Fact]
         public void ExtWriterNeedsA1ToA6InItsMap()
         {
             OffLineGenerator_Ext_KUKA writer = new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), Scene.Computed(true),
@@ -95,6 +132,19 @@ namespace Tests
                 ";ENDFOLD",
                 "END",
             }, body.Skip(10));
+        }
+
+        [Fact]
+        public void OldWriterKeepsCommandsBeforeTheFirstJointMove()
+        {
+            Assert.Equal(new[]
+            {
+                "LIN {X 600.00, Y 100.00, Z 400.00, A 45.000, B 0.000, C 35.264, E1 0, E2 0, E3 0, E4 0} C_DIS",
+                "WAIT SEC 1.500",
+                "PTP {A1 0.000, A2 -90.000, A3 90.000, A4 0.000, A5 90.000, A6 0.000, E1 0, E2 0, E3 0, E4 0} C_PTP",
+                ";ENDFOLD",
+                "END",
+            }, LinAndWaitBeforeJointMove(cmds => new Format_KUKA6DoFArm.old.OffLineGenerator_KUKA(Scene.Robot(), Scene.Commands(), cmds)));
         }
 
         [Fact]

@@ -31,26 +31,26 @@ namespace Tests
             Assert.Equal(new[]
             {
                 "Dyn(dyn0);",
-                "PTP(ap0,NULL,NULL,NULL,tool1,WORLD);",
-                "PTP(cp1,NULL,NULL,NULL,tool1,WORLD);",
-                "Dyn(dyn2);",
-                "Lin(cp3,NULL,NULL,NULL,tool1,WORLD);",
-                "Dyn(dyn4);",
-                "Lin(cp5,NULL,NULL,NULL,tool1,WORLD);",
+                "PTP(ap1,NULL,NULL,NULL,tool1,WORLD);",
+                "PTP(cp2,NULL,NULL,NULL,tool1,WORLD);",
+                "Dyn(dyn3);",
+                "Lin(cp4,NULL,NULL,NULL,tool1,WORLD);",
+                "Dyn(dyn5);",
                 "Lin(cp6,NULL,NULL,NULL,tool1,WORLD);",
+                "Lin(cp7,NULL,NULL,NULL,tool1,WORLD);",
                 "$OUT[1]=TRUE",
                 "WaitTime(1500);",
             }, File.ReadAllLines(Path.Combine(dir, "program0.srp")));
             Assert.Equal(new[]
             {
                 "DYNAMIC dyn0 :={ 100, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }",
-                "AXISPOS ap0 := { 500.000, 30.000, 0.000, -90.000, 90.000, 0.000, 90.000, 0.000, 0, 0, 0, 0, 0, 0 }",
-                "CARTPOS cp1 := { 500.000, 0.000, 500.000, 0.000, 0.000, 90.000, 0, 0, 0, 0, 0, 0, 0 }",
-                "DYNAMIC dyn2 :={ 100.000, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }",
-                "CARTPOS cp3 := { 600.000, 100.000, 400.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
-                "DYNAMIC dyn4 :={ 250.000, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }",
-                "CARTPOS cp5 := { 600.000, 300.000, 400.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
-                "CARTPOS cp6 := { 600.000, 300.000, 200.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
+                "AXISPOS ap1 := { 500.000, 30.000, 0.000, -90.000, 90.000, 0.000, 90.000, 0.000, 0, 0, 0, 0, 0, 0 }",
+                "CARTPOS cp2 := { 500.000, 0.000, 500.000, 0.000, 0.000, 90.000, 0, 0, 0, 0, 0, 0, 0 }",
+                "DYNAMIC dyn3 :={ 100.000, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }",
+                "CARTPOS cp4 := { 600.000, 100.000, 400.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
+                "DYNAMIC dyn5 :={ 250.000, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }",
+                "CARTPOS cp6 := { 600.000, 300.000, 400.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
+                "CARTPOS cp7 := { 600.000, 300.000, 200.000, 26.565, 24.095, 39.232, 0, 0, 0, 0, 0, 0, 0 }",
             }, File.ReadAllLines(Path.Combine(dir, "program0.srd")));
 
             // Auxiliary axes come first in the robot's joints.
@@ -58,6 +58,18 @@ namespace Tests
             {
                 { "E1", 0 }, { "E2", 1 }, { "A1", 2 }, { "A2", 3 }, { "A3", 4 }, { "A4", 5 }, { "A5", 6 }, { "A6", 7 }
             }, map);
+        }
+
+        [Fact]
+        public void LineFirstGetsItsOwnDynamicBesideTheDefault()
+        {
+            string dir = TempDir.New();
+            WriteThroughTask(Scene.Commands().GetRange(2, 1), new Dictionary<string, int>(), dir);
+
+            Assert.Equal(new[] { "Dyn(dyn0);", "Dyn(dyn1);", "Lin(cp2,NULL,NULL,NULL,tool1,WORLD);" },
+                File.ReadAllLines(Path.Combine(dir, "program0.srp")));
+            Assert.Equal(new[] { "dyn0", "dyn1", "cp2" },
+                File.ReadAllLines(Path.Combine(dir, "program0.srd")).Select(line => line.Split(' ')[1]));
         }
 
         [Fact]
@@ -69,9 +81,9 @@ namespace Tests
 
             Assert.Equal(new[] { "Ovl(olr0);", "ProgCall(program0);", "ProgCall(program1);" }, File.ReadAllLines(Path.Combine(dir, "Main.srp")));
             string[] first = File.ReadAllLines(Path.Combine(dir, "program0.srp"));
-            Assert.Equal(9991, first.Length);
+            Assert.Equal(9990, first.Length);
             Assert.Equal("Dyn(dyn0);", first[0]);
-            Assert.Equal(Enumerable.Repeat("WaitTime(250);", 5), File.ReadAllLines(Path.Combine(dir, "program1.srp")));
+            Assert.Equal(Enumerable.Repeat("WaitTime(250);", 6), File.ReadAllLines(Path.Combine(dir, "program1.srp")));
             Assert.Empty(File.ReadAllLines(Path.Combine(dir, "program1.srd")));
             Assert.False(File.Exists(Path.Combine(dir, "program2.srp")));
         }

@@ -13,9 +13,10 @@ namespace Tests
         public void TaskWritesURScript()
         {
             string dir = TempDir.New();
-            new ArmTask_UR(Scene.Robot(), Scene.Commands(), new List<Mesh>(), false, new Dictionary<string, int>(),
+            // Written where the culture uses decimal commas; the script still gets points.
+            Culture.German(() => new ArmTask_UR(Scene.Robot(), Scene.Commands(), new List<Mesh>(), false, new Dictionary<string, int>(),
                 (robot, cmds, cmpcmds, map) => new OffLineGenerator_UR(robot, cmds, cmpcmds, map))
-                .GenerateOffLine(Scene.Computed(false), "URProg", dir);
+                .GenerateOffLine(Scene.Computed(false), "URProg", dir));
 
             Assert.Equal(new[]
             {

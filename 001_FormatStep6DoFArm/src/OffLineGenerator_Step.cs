@@ -173,9 +173,10 @@ namespace Format_Step6DoFArm
             programVarList.Add("DYNAMIC dyn0 :={ 100, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }");
 
             // ccunt counts both speed records and commands. It is checked after each command, so a
-            // file holds at most 9991 of them, plus Dyn(dyn0) in the first file.
+            // file holds at most 9991 of them. It starts at 1 because the default dyn0 is the first
+            // record of the first file.
             int chunkSize = 9990;
-            int ccunt = 0;
+            int ccunt = 1;
 
             int programCount = 0;
 
@@ -238,7 +239,7 @@ namespace Format_Step6DoFArm
 
                     programList.Clear();
                     programVarList.Clear();
-                    // Names restart at 0 in each file; each file has its own .srd.
+                    // Names restart at 0 in each later file; each file has its own .srd.
                     ccunt = 0;
                     programCount++;
                 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using System.IO;
 using EltaFen;
@@ -158,8 +159,8 @@ namespace Format_UR6DoFArm
             MyMath.RotVector_rad TCP_VectorR = MyMath.RotationRepresentor.GetRotVector((_robot as Arm).Tool.TCP_Pose_m);
 
             string str_tcp = "  set_tcp(p["
-                           + string.Format("{0:F3}, {1:F3}, {2:F3},", (_robot as Arm).Tool.Pose_X_m, (_robot as Arm).Tool.Pose_Y_m, (_robot as Arm).Tool.Pose_Z_m)
-                           + string.Format(" {0:F3}, {1:F3}, {2:F3}", TCP_VectorR.Rx, TCP_VectorR.Ry, TCP_VectorR.Rz)
+                           + string.Format(CultureInfo.InvariantCulture, "{0:F3}, {1:F3}, {2:F3},", (_robot as Arm).Tool.Pose_X_m, (_robot as Arm).Tool.Pose_Y_m, (_robot as Arm).Tool.Pose_Z_m)
+                           + string.Format(CultureInfo.InvariantCulture, " {0:F3}, {1:F3}, {2:F3}", TCP_VectorR.Rx, TCP_VectorR.Ry, TCP_VectorR.Rz)
                            + "])";
 
 

@@ -2,6 +2,7 @@ using EltaFen;
 using MyCore;
 using MyMath;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Format_KUKA6DoFArm
@@ -319,10 +320,10 @@ namespace Format_KUKA6DoFArm
                 "INTERRUPT ON 3",
                 "BAS (#INITMOV,0 )",
                 "",
-                ";FOLD STARTPOSITIONBCO SPEED IS " + string.Format("{0}%",current_Joint_percent),
+                ";FOLD STARTPOSITIONBCO SPEED IS " + string.Format(CultureInfo.InvariantCulture, "{0}%",current_Joint_percent),
                 "PDAT_ACT = {VEL 10,ACC 100,APO_DIST 50}",
                 "FDAT_ACT = {TOOL_NO 0,BASE_NO 0,IPO_FRAME #BASE}",
-                "BAS (#PTP_PARAMS,"+ string.Format("{0})",current_Joint_percent),
+                "BAS (#PTP_PARAMS,"+ string.Format(CultureInfo.InvariantCulture, "{0})",current_Joint_percent),
                 "$BASE={X 0, Y 0, Z 0, A 0, B 0, C 0}",
                 "$TOOL={X "+Common.MyToString(_robot.Tool.Pose_X_m * 1000,3) +
                 ", Y "+Common.MyToString(_robot.Tool.Pose_Y_m * 1000,3) +
@@ -342,8 +343,8 @@ namespace Format_KUKA6DoFArm
             List<string> ss_src = new List<string>();int i;
             // Emits leading custom text lines and the first joint move inside the start-position
             // fold. The i++ before break moves i past that joint move, so the loop at 420
-            // continues after it and does not write it again. If no joint move exists, i ends at
-            // CMDsComputed.Count and the loop at 420 writes nothing.
+            // continues after it and does not write it again. Any other command before it ends
+            // the fold there, and the loop at 420 writes it and everything after it.
             for (i = 0; i < CMDsComputed.Count; i++)
             {
                 if (CMDsComputed[i] is X_CMD_Joint_Computed)
@@ -356,6 +357,10 @@ namespace Format_KUKA6DoFArm
                 else if (CMDsComputed[i] is X_CMD_CustomText_Computed)
                 {
                     ss_src.AddRange(CMDToString(CMDsComputed[i], ref current_Line_m_s, ref current_Joint_percent, max_joint_vel_lin_m_s, max_joint_vel_rot_deg_s));
+                }
+                else
+                {
+                    break;
                 }
             }
             // This closes the start-position fold and opens the command fold. It writes the path

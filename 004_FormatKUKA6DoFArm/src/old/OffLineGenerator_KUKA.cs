@@ -1,6 +1,7 @@
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 using EltaFen;
@@ -271,12 +272,12 @@ namespace Format_KUKA6DoFArm.old
             FileTxts.Add("");
             // The header is built from the start speeds chosen above, before any command is
             // converted.
-            FileTxts.Add(";FOLD STARTPOSITIONBCO SPEED IS " + string.Format("{0}%", current_joint_percent));
+            FileTxts.Add(";FOLD STARTPOSITIONBCO SPEED IS " + string.Format(CultureInfo.InvariantCulture, "{0}%", current_joint_percent));
             FileTxts.Add("PDAT_ACT = {VEL 10,ACC 100,APO_DIST 50}");
             FileTxts.Add("FDAT_ACT = {TOOL_NO 0,BASE_NO 0,IPO_FRAME #BASE}");
             // The tool frame below takes its position from the tool pose in metres scaled to
             // millimetres, and its orientation from the ZYX Euler angles of the TCP pose.
-            FileTxts.Add("BAS (#PTP_PARAMS," + string.Format("{0})", current_joint_percent));
+            FileTxts.Add("BAS (#PTP_PARAMS," + string.Format(CultureInfo.InvariantCulture, "{0})", current_joint_percent));
             FileTxts.Add("$BASE={X 0, Y 0, Z 0, A 0, B 0, C 0}");
             // Metres times 1000 give millimetres, e.g. 0.125 m becomes 125.000.
             FileTxts.Add("$TOOL={X " + (_robot.Tool.Pose_X_m * 1000).MyToString(3) + ", "
@@ -296,8 +297,8 @@ namespace Format_KUKA6DoFArm.old
             // Find first joint based cmd and use that value.
             int i = 0;
             // Custom text before the first joint move is written ahead of it, inside the start
-            // fold. Line moves, waits and other types found before that joint move are neither
-            // written here nor by the later loop, because i has already passed them.
+            // fold. Any other command before that joint move ends the fold there, and the later
+            // loop writes it and everything after it.
             for (; i < CMDsComputed.Count; ++i)
             {
                 if (CMDsComputed[i] is X_CMD_Joint_Computed)
@@ -313,6 +314,10 @@ namespace Format_KUKA6DoFArm.old
                 else if (CMDsComputed[i] is X_CMD_CustomText_Computed)
                 {
                     GuaTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
+                }
+                else
+                {
+                    break;
                 }
             }
 
