@@ -52,12 +52,8 @@ namespace Example
                 .GenerateOffLine(Scene.Computed(false), "URProg", urDir);
             PrintFiles(urDir);
 
-            Dictionary<string, int> kukaMap = new Dictionary<string, int>
-            {
-                { "A1", 0 }, { "A2", 1 }, { "A3", 2 }, { "A4", 3 }, { "A5", 4 }, { "A6", 5 }, { "E1", 6 }, { "E2", 7 }
-            };
             string kukaDir = Folder(root, "kuka");
-            new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), Scene.Computed(true), kukaMap).Generate("KUKAProg", kukaDir);
+            new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), Scene.Computed(true), Scene.KUKAMap()).Generate("KUKAProg", kukaDir);
             PrintFiles(kukaDir);
 
             string oldKukaDir = Folder(root, "kuka_old");

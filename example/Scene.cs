@@ -59,6 +59,17 @@ namespace Example
             return values;
         }
 
+        /// <summary>
+        /// Where the KUKA writer finds each axis in Joints: A1 to A6 first, then E1 and E2.
+        /// </summary>
+        public static Dictionary<string, int> KUKAMap()
+        {
+            return new Dictionary<string, int>
+            {
+                { "A1", 0 }, { "A2", 1 }, { "A3", 2 }, { "A4", 3 }, { "A5", 4 }, { "A6", 5 }, { "E1", 6 }, { "E2", 7 }
+            };
+        }
+
         public static AssembleRobot Robot()
         {
             AssembleRobot robot = new AssembleRobot

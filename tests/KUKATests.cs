@@ -48,11 +48,7 @@ namespace Tests
         public void ExtWriterWritesExternalAxesAndSpeedRecords()
         {
             string dir = TempDir.New();
-            Dictionary<string, int> map = new Dictionary<string, int>
-            {
-                { "A1", 0 }, { "A2", 1 }, { "A3", 2 }, { "A4", 3 }, { "A5", 4 }, { "A6", 5 }, { "E1", 6 }, { "E2", 7 }
-            };
-            new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), Scene.Computed(true), map).Generate("KUKAProg", dir);
+            new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), Scene.Computed(true), Scene.KUKAMap()).Generate("KUKAProg", dir);
 
             Assert.Equal(new[]
             {
@@ -86,10 +82,6 @@ namespace Tests
         [Fact]
         public void ExtWriterKeepsCommandsBeforeTheFirstJointMove()
         {
-            Dictionary<string, int> map = new Dictionary<string, int>
-            {
-                { "A1", 0 }, { "A2", 1 }, { "A3", 2 }, { "A4", 3 }, { "A5", 4 }, { "A6", 5 }, { "E1", 6 }, { "E2", 7 }
-            };
             Assert.Equal(new[]
             {
                 "LIN {X 600.00, Y 100.00, Z 400.00, A 45.000, B 0.000, C 35.264, E1 1000.000, E2 45.000, E3 0, E4 0} C_DIS",
@@ -97,7 +89,7 @@ namespace Tests
                 "PTP {A1 0.000, A2 -90.000, A3 90.000, A4 0.000, A5  90.000, A6 0.000, E1 500.000, E2 30.000, E3 0, E4 0} C_PTP",
                 ";ENDFOLD",
                 "END",
-            }, LinAndWaitBeforeJointMove(cmds => new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), cmds, map)));
+            }, LinAndWaitBeforeJointMove(cmds => new OffLineGenerator_Ext_KUKA(Scene.Robot(), Scene.Commands(), cmds, Scene.KUKAMap())));
         }
 
         [Fact]
