@@ -48,13 +48,13 @@ namespace Format_Step6DoFArm
 
         private string GetPose_STEP(Pos_XYZ_Euler_XYZ_Step pose, int pn)
         {
-            string myPose = Common.MyToString((pose).X_mm, pn) + ", " +
-                Common.MyToString((pose).Y_mm, pn) + ", " +
-                Common.MyToString((pose).Z_mm, pn) + ", " +
+            string myPose = Common.MyToString(pose.X_mm, pn) + ", " +
+                Common.MyToString(pose.Y_mm, pn) + ", " +
+                Common.MyToString(pose.Z_mm, pn) + ", " +
 
-             Common.MyToString((pose).E_XYZ.A_deg, pn) + ", " +
-              Common.MyToString((pose).E_XYZ.B_deg, pn) + ", " +
-              Common.MyToString((pose).E_XYZ.C_deg, pn);
+             Common.MyToString(pose.E_XYZ.A_deg, pn) + ", " +
+              Common.MyToString(pose.E_XYZ.B_deg, pn) + ", " +
+              Common.MyToString(pose.E_XYZ.C_deg, pn);
 
             return myPose;
         }
@@ -66,7 +66,7 @@ namespace Format_Step6DoFArm
         /// </summary>
         string CMDToString(int id, X_CMD cmd, ref string pose)
         {
-            string noneExej = "0, 0, 0, 0, 0, 0";
+            string zeroExtAxes = "0, 0, 0, 0, 0, 0";
             string posename;
             int tool_id = 1;
             string tool_command = string.Format("tool{0}", tool_id);
@@ -76,12 +76,12 @@ namespace Format_Step6DoFArm
                 var jcmd = cmd as X_CMD_Joint;
                 posename = string.Format("ap{0}", id);
 
-                string myExej = " ";
+                string jointValues = " ";
                 for (int i = 0; i < jcmd.RawJointValue_mm_deg.Count; i++)
                 {
-                    myExej += Common.MyToString(jcmd.RawJointValue_mm_deg[i], 3) + ", ";
+                    jointValues += Common.MyToString(jcmd.RawJointValue_mm_deg[i], 3) + ", ";
                 }
-                pose = "AXISPOS " + posename + " := {" + myExej + noneExej + " }";
+                pose = "AXISPOS " + posename + " := {" + jointValues + zeroExtAxes + " }";
                 // The tool is always tool1 and the frame is always WORLD.
                 return "PTP(" + posename + ",NULL,NULL,NULL," + tool_command + ",WORLD);";
             }
@@ -92,24 +92,24 @@ namespace Format_Step6DoFArm
 
                 // The target is expressed relative to WorldXY and written as XYZ plus XYZ Euler
                 // angles in degrees, to 3 decimals.
-                Pos_XYZ_Euler_XYZ_Step target_try = new Pos_XYZ_Euler_XYZ_Step(
+                Pos_XYZ_Euler_XYZ_Step target = new Pos_XYZ_Euler_XYZ_Step(
                     MathCommon.TransformsOfPlane(ref ptcmd.RealTarget_mm, ref world));
 
                 posename = string.Format("cp{0}", id);
                 string motionType = ", 0";
-                pose = "CARTPOS " + posename + " := { " + GetPose_STEP(target_try, 3) + ", " + noneExej + motionType + " }";
+                pose = "CARTPOS " + posename + " := { " + GetPose_STEP(target, 3) + ", " + zeroExtAxes + motionType + " }";
                 return "PTP(" + posename + ",NULL,NULL,NULL," + tool_command + ",WORLD);";
             }
             else if (cmd is X_CMD_LINE)
             {
                 var lcmd = cmd as X_CMD_LINE;
                 Rhino.Geometry.Plane world = Rhino.Geometry.Plane.WorldXY;
-                Pos_XYZ_Euler_XYZ_Step target_try = new Pos_XYZ_Euler_XYZ_Step(
+                Pos_XYZ_Euler_XYZ_Step target = new Pos_XYZ_Euler_XYZ_Step(
                 MathCommon.TransformsOfPlane(ref lcmd.Space_Target_mm, ref world));
 
                 posename = string.Format("cp{0}", id);
                 string motionType = ", 0";
-                pose = "CARTPOS " + posename + " := { " + GetPose_STEP(target_try, 3) + ", " + noneExej + motionType + " }";
+                pose = "CARTPOS " + posename + " := { " + GetPose_STEP(target, 3) + ", " + zeroExtAxes + motionType + " }";
                 return "Lin(" + posename + ",NULL,NULL,NULL," + tool_command + ",WORLD);";
             }
             else if (cmd is X_CMD_CustomText)
@@ -149,7 +149,7 @@ namespace Format_Step6DoFArm
             //create Main.srp
 
             string str_all_program_path = @"\Main.srp";
-            string str_all_programpath = filedir + str_all_program_path;
+            string str_all_program_path_full = filedir + str_all_program_path;
             // Main.srp sets the overlap first, then calls each program in order.
             List<string> callProgramList = new List<string>() { "Ovl(olr0);" };
 
@@ -172,16 +172,16 @@ namespace Format_Step6DoFArm
             List<string> programVarList = new List<string>(); //first data : default dynamic
             programVarList.Add("DYNAMIC dyn0 :={ 100, 5000, 5000, 50000, 300, 900, 900, 9000, 10, 100, 100, 100 }");
 
-            // ccunt counts both speed records and commands. It is checked after each command, so a
-            // file holds at most 9991 of them. It starts at 1 because the default dyn0 is the first
-            // record of the first file.
+            // lineCount counts both speed records and commands. It is checked after each command,
+            // so a file holds at most 9991 of them. It starts at 1 because the default dyn0 is the
+            // first record of the first file.
             int chunkSize = 9990;
-            int ccunt = 1;
+            int lineCount = 1;
 
             int programCount = 0;
 
-            List<string> ncdprogram_path_list = new List<string>(); //for programX.srp
-            List<string> dprogram_path_list = new List<string>(); //for programX.srd
+            List<string> program_path_list = new List<string>(); //for programX.srp
+            List<string> program_var_path_list = new List<string>(); //for programX.srd
 
             //create the programX.srp
             for (int i = 0; i < this.CMDs.Count; i++)
@@ -194,16 +194,16 @@ namespace Format_Step6DoFArm
                     if (!MathCommon.IsAlmostEqualTo(lincmd.Line_Space_Vel_mm_s, lastLineVel, 0.1))
                     {
                         string newv = "";
-                        programList.Add(GetOffline_velchange_STEP(ccunt, lincmd.Line_Space_Vel_mm_s, ref newv));
-                        ccunt++;
+                        programList.Add(GetOffline_velchange_STEP(lineCount, lincmd.Line_Space_Vel_mm_s, ref newv));
+                        lineCount++;
                         programVarList.Add(newv);
                         lastLineVel = lincmd.Line_Space_Vel_mm_s;
                     }
                 }
 
                 string newdata = "";
-                programList.Add(CMDToString(ccunt, this.CMDs[i], ref newdata));
-                ccunt++;
+                programList.Add(CMDToString(lineCount, this.CMDs[i], ref newdata));
+                lineCount++;
                 if (newdata != "")
                 {
                     programVarList.Add(newdata);
@@ -214,18 +214,18 @@ namespace Format_Step6DoFArm
                 // Closes the current file when it is full or when the last command has been added.
                 // With no commands, Main.srp contains only the overlap line and no program files
                 // are written.
-                if (ccunt >= chunkSize || i == (this.CMDs.Count - 1))
+                if (lineCount >= chunkSize || i == (this.CMDs.Count - 1))
                 {
                     string filepath = filedir + string.Format("\\program{0}.srp", programCount);
-                    ncdprogram_path_list.Add(filepath);
+                    program_path_list.Add(filepath);
 
                     string filevarpath = filedir + string.Format("\\program{0}.srd", programCount);
-                    dprogram_path_list.Add(filevarpath);
+                    program_var_path_list.Add(filevarpath);
 
                     string text = string.Format("ProgCall(program{0});", programCount);
                     callProgramList.Add(text);
 
-                    if (ncdprogram_path_list.Count == 1) //the first program
+                    if (program_path_list.Count == 1) //the first program
                     {
                         // Only the first program selects the default dynamic.
                         programList.Insert(0, "Dyn(dyn0);");
@@ -233,19 +233,19 @@ namespace Format_Step6DoFArm
 
                     if (programList.Count > 0)
                     {
-                        WriteFile(ncdprogram_path_list.Last(), programList);
-                        WriteFile(dprogram_path_list.Last(), programVarList); //var program
+                        WriteFile(program_path_list.Last(), programList);
+                        WriteFile(program_var_path_list.Last(), programVarList); //var program
                     }
 
                     programList.Clear();
                     programVarList.Clear();
                     // Names restart at 0 in each later file; each file has its own .srd.
-                    ccunt = 0;
+                    lineCount = 0;
                     programCount++;
                 }
             }
 
-            WriteFile(str_all_programpath, callProgramList);
+            WriteFile(str_all_program_path_full, callProgramList);
             WriteFile(str_main_var_path_full, mainVarList);
             WriteFile(str_project_var_path_full, projectVarList);
         }
