@@ -35,17 +35,17 @@ namespace Format_UR6DoFArm
             {
                 // Treats the last six joints as the arm and any before them as external axes; with
                 // eight joints, A1..A6 map to ids 2..7 and E1, E2 to ids 0..1.
-                int dof_arm = (robot as Arm).Joints_space_m_rad.Count - 6;
-                for (int i = dof_arm;
+                int aux_count = (robot as Arm).Joints_space_m_rad.Count - 6;
+                for (int i = aux_count;
                          i < (robot as Arm).Joints_space_m_rad.Count;
                          i++)
                 {
                     // Only the local dictionary is filled here; Joint_name_id stays unset on this
                     // path.
-                    joint_name_id.Add("A" + string.Format("{0}", i - dof_arm + 1), i);
+                    joint_name_id.Add("A" + string.Format("{0}", i - aux_count + 1), i);
                 }
 
-                for (int i = 0; i < dof_arm; i++)
+                for (int i = 0; i < aux_count; i++)
                 {
                     joint_name_id.Add("E" + string.Format("{0}", i + 1), i);
                 }
@@ -70,14 +70,14 @@ namespace Format_UR6DoFArm
                                  Common.MyToString(cmd.JointValues.JointValueList[3].Value_m_rad, 4) + ", " +
                                  Common.MyToString(cmd.JointValues.JointValueList[4].Value_m_rad, 4) + ", " +
                                  Common.MyToString(cmd.JointValues.JointValueList[5].Value_m_rad, 4) +
-                                 "],t=" + Common.MyToString((cmd as X_CMD_JointType_Computed).TimeNeeded_s, 3)+ ",r=0.001)" ;
+                                 "],t=" + Common.MyToString(cmd.TimeNeeded_s, 3)+ ",r=0.001)" ;
             }
             else if (cmd is X_CMD_LINE_Computed)
             {
-                X_CMD_LINE_Computed temp = cmd as X_CMD_LINE_Computed;
+                X_CMD_LINE_Computed lcmd = cmd as X_CMD_LINE_Computed;
                 // The target plane is turned into a world-to-target transform so its orientation
                 // can be written as a rotation vector after the position.
-                RotVector_rad rotv = MathCommon.GetRotVec(Transform.PlaneToPlane(Plane.WorldXY, temp.SpaceTarget_m));
+                RotVector_rad rotv = MathCommon.GetRotVec(Transform.PlaneToPlane(Plane.WorldXY, lcmd.SpaceTarget_m));
                 string_convert = "  movel(p[" +
                                  Common.MyToString(cmd.SpaceTarget_m.OriginX, 4) + ", " +
                                  Common.MyToString(cmd.SpaceTarget_m.OriginY, 4) + ", " +
@@ -89,15 +89,15 @@ namespace Format_UR6DoFArm
             }
             else if (cmd is X_CMD_CustomText_Computed)
             {
-                X_CMD_CustomText_Computed temp = cmd as X_CMD_CustomText_Computed;
+                X_CMD_CustomText_Computed ccmd = cmd as X_CMD_CustomText_Computed;
                 // Custom text is passed through verbatim with only the indent added; its syntax is
                 // not checked.
-                string_convert = "  " + temp.CMDstr;
+                string_convert = "  " + ccmd.CMDstr;
             }
             else if (cmd is X_CMD_Wait_Computed)
             {
-                X_CMD_Wait_Computed temp = cmd as X_CMD_Wait_Computed;
-                string_convert = "  sleep(" + Common.MyToString(temp.TimeForWaiting_s, 3) + ")";
+                X_CMD_Wait_Computed wcmd = cmd as X_CMD_Wait_Computed;
+                string_convert = "  sleep(" + Common.MyToString(wcmd.TimeForWaiting_s, 3) + ")";
             }
             return string_convert;
         }
@@ -118,12 +118,12 @@ namespace Format_UR6DoFArm
                                  Common.MyToString(cmd.JointValues.JointValueList[3].Value_m_rad, 4) + ", " +
                                  Common.MyToString(cmd.JointValues.JointValueList[4].Value_m_rad, 4) + ", " +
                                  Common.MyToString(cmd.JointValues.JointValueList[5].Value_m_rad, 4) +
-                                 "],t=" + Common.MyToString((cmd as X_CMD_JointType_Computed).TimeNeeded_s, 3) + ",r=0.001)";
+                                 "],t=" + Common.MyToString(cmd.TimeNeeded_s, 3) + ",r=0.001)";
             }
             else if (cmd is X_CMD_LINE_Computed)
             {
-                X_CMD_LINE_Computed temp = cmd as X_CMD_LINE_Computed;
-                RotVector_rad rotv = MathCommon.GetRotVec(Transform.PlaneToPlane(Plane.WorldXY, temp.SpaceTarget_m));
+                X_CMD_LINE_Computed lcmd = cmd as X_CMD_LINE_Computed;
+                RotVector_rad rotv = MathCommon.GetRotVec(Transform.PlaneToPlane(Plane.WorldXY, lcmd.SpaceTarget_m));
                 string_convert = "  movel(p[" +
                                  Common.MyToString(cmd.SpaceTarget_m.OriginX, 4) + ", " +
                                  Common.MyToString(cmd.SpaceTarget_m.OriginY, 4) + ", " +
@@ -135,13 +135,13 @@ namespace Format_UR6DoFArm
             }
             else if (cmd is X_CMD_CustomText_Computed)
             {
-                X_CMD_CustomText_Computed temp = cmd as X_CMD_CustomText_Computed;
-                string_convert = "  " + temp.CMDstr;
+                X_CMD_CustomText_Computed ccmd = cmd as X_CMD_CustomText_Computed;
+                string_convert = "  " + ccmd.CMDstr;
             }
             else if (cmd is X_CMD_Wait_Computed)
             {
-                X_CMD_Wait_Computed temp = cmd as X_CMD_Wait_Computed;
-                string_convert = "  sleep(" + Common.MyToString(temp.TimeForWaiting_s, 3) + ")";
+                X_CMD_Wait_Computed wcmd = cmd as X_CMD_Wait_Computed;
+                string_convert = "  sleep(" + Common.MyToString(wcmd.TimeForWaiting_s, 3) + ")";
             }
             return string_convert;
         }
@@ -156,10 +156,10 @@ namespace Format_UR6DoFArm
             string str_robotprog = "def myprog():";
             // The tool orientation is also written as a rotation vector, matching the form used
             // for linear moves.
-            MyMath.RotVector_rad TCP_VectorR = MyMath.RotationRepresentor.GetRotVector((_robot as Arm).Tool.TCP_Pose_m);
+            RotVector_rad TCP_VectorR = RotationRepresentor.GetRotVector(_robot.Tool.TCP_Pose_m);
 
             string str_tcp = "  set_tcp(p["
-                           + string.Format(CultureInfo.InvariantCulture, "{0:F3}, {1:F3}, {2:F3},", (_robot as Arm).Tool.Pose_X_m, (_robot as Arm).Tool.Pose_Y_m, (_robot as Arm).Tool.Pose_Z_m)
+                           + string.Format(CultureInfo.InvariantCulture, "{0:F3}, {1:F3}, {2:F3},", _robot.Tool.Pose_X_m, _robot.Tool.Pose_Y_m, _robot.Tool.Pose_Z_m)
                            + string.Format(CultureInfo.InvariantCulture, " {0:F3}, {1:F3}, {2:F3}", TCP_VectorR.Rx, TCP_VectorR.Ry, TCP_VectorR.Rz)
                            + "])";
 
@@ -174,8 +174,7 @@ namespace Format_UR6DoFArm
             for (int i = 0; i < CMDsComputed.Count; i++)
             {
                 // Uses the overload without velocity tracking.
-                string s = CMDToString(CMDsComputed[i]);
-                contents.Add(s);
+                contents.Add(CMDToString(CMDsComputed[i]));
             }
             // The script closes the definition and then calls it so it runs when loaded.
             contents.Add("end");
