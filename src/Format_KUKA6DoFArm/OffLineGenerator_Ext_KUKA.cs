@@ -16,7 +16,7 @@ namespace Format_KUKA6DoFArm
         /// </summary>
         List<string> Joint_names = new List<string>() { "A1","A2","A3","A4","A5","A6","E1","E2","E3","E4" };
         #endregion
-        #region Consturctor
+        #region Constructor
         /// <summary>
         /// Initializes Robot CMD_XXXX CMD_XXXX_Computed Joint_Name_Id 
         /// </summary>
@@ -269,7 +269,7 @@ namespace Format_KUKA6DoFArm
         /// </summary>
         public override void Generate(string mainfilename, string filedir)
         {
-            #region Initializatoin
+            #region Initialization
             // These defaults stay in effect when the list has no joint move or no LIN command. The
             // maximum speeds are the divisors in GetJointPercent.
             double current_Line_m_s = 0.1,
@@ -335,16 +335,16 @@ namespace Format_KUKA6DoFArm
                 "",
             };
             // WriteAllLines replaces any existing file, so this must run before the AppendAllLines
-            // call at 426.
+            // call below.
             File.WriteAllLines(full_file_path, ss_ini);
             #endregion
             #region Generate SRC
             //Generate src
             List<string> ss_src = new List<string>();int i;
             // Emits leading custom text lines and the first joint move inside the start-position
-            // fold. The i++ before break moves i past that joint move, so the loop at 420
+            // fold. The i++ before break moves i past that joint move, so the loop below
             // continues after it and does not write it again. Any other command before it ends
-            // the fold there, and the loop at 420 writes it and everything after it.
+            // the fold there, and the loop below writes it and everything after it.
             for (i = 0; i < CMDsComputed.Count; i++)
             {
                 if (CMDsComputed[i] is X_CMD_Joint_Computed)
@@ -365,7 +365,7 @@ namespace Format_KUKA6DoFArm
             }
             // This closes the start-position fold and opens the command fold. It writes the path
             // speed with 2 decimals, while CMDToString writes it with 3.
-            List<string> temp_ss_src = new List<string>()
+            ss_src.AddRange(new List<string>()
             {
 
                 ";ENDFOLD",
@@ -380,8 +380,7 @@ namespace Format_KUKA6DoFArm
                 "",
                 ";FOLD COMMANDS IN FOLD. SELECT EDIT/FOLDS/OPEN ALL FOLDS TO DISPLAY"
 
-            };
-            ss_src.AddRange(temp_ss_src);
+            });
             for (; i < CMDsComputed.Count; i++)
             {
                 ss_src.AddRange(CMDToString(CMDsComputed[i], ref current_Line_m_s, ref current_Joint_percent, max_joint_vel_lin_m_s, max_joint_vel_rot_deg_s));

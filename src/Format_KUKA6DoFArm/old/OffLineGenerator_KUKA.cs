@@ -255,7 +255,7 @@ namespace Format_KUKA6DoFArm.old
             }
 
             // Get rotation.
-            MyMath.Euler_ZYX_deg euler = RotationRepresentor.GetEuler_ZYX(_robot.Tool.TCP_Pose_m);
+            Euler_ZYX_deg euler = RotationRepresentor.GetEuler_ZYX(_robot.Tool.TCP_Pose_m);
 
             // Generate the main file txt.
             List<string> FileTxts = new List<string>();
@@ -283,16 +283,16 @@ namespace Format_KUKA6DoFArm.old
             FileTxts.Add("$TOOL={X " + (_robot.Tool.Pose_X_m * 1000).MyToString(3) + ", "
                                      + "Y " + (_robot.Tool.Pose_Y_m * 1000).MyToString(3) + ", "
                                      + "Z " + (_robot.Tool.Pose_Z_m * 1000).MyToString(3) + ", "
-                                     + "A " + (euler.A_deg).MyToString(3) + ", "
-                                     + "B " + (euler.B_deg).MyToString(3) + ", "
-                                     + "C " + (euler.C_deg).MyToString(3) + "}");
+                                     + "A " + euler.A_deg.MyToString(3) + ", "
+                                     + "B " + euler.B_deg.MyToString(3) + ", "
+                                     + "C " + euler.C_deg.MyToString(3) + "}");
             FileTxts.Add("");
 
 
             File.WriteAllLines(filedir + "\\" + mainfilename + ".src", FileTxts);
 
-            // Generate the guamain file txt.
-            List<string> GuaTxts = new List<string>();
+            // Generate the motion part txt.
+            List<string> MotionTxts = new List<string>();
 
             // Find first joint based cmd and use that value.
             int i = 0;
@@ -305,7 +305,7 @@ namespace Format_KUKA6DoFArm.old
                 {
                     // The joint percent was already set to this command's value above, so no
                     // BAS(#VEL_PTP) line is emitted before the first PTP.
-                    GuaTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
+                    MotionTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
                     // Step past the joint move just written so the remaining-commands loop does
                     // not emit it twice; break skips the loop's own increment.
                     ++i;
@@ -313,7 +313,7 @@ namespace Format_KUKA6DoFArm.old
                 }
                 else if (CMDsComputed[i] is X_CMD_CustomText_Computed)
                 {
-                    GuaTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
+                    MotionTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
                 }
                 else
                 {
@@ -323,32 +323,32 @@ namespace Format_KUKA6DoFArm.old
 
             // Closes the start-position fold opened in the header, so the header must always be
             // followed by this appended part.
-            GuaTxts.Add(";ENDFOLD");
-            GuaTxts.Add("");
+            MotionTxts.Add(";ENDFOLD");
+            MotionTxts.Add("");
             // The fold title and $VEL.CP use two decimals, while the per-command speed lines use
             // three.
-            GuaTxts.Add(";FOLD LIN SPEED IS " + current_line_speed_m_s.MyToString(2) + " m/sec, INTERPOLATION SETTINGS IN FOLD");
-            GuaTxts.Add("$VEL.CP=" + current_line_speed_m_s.MyToString(2));
-            GuaTxts.Add("$ADVANCE=3");
-            GuaTxts.Add("$APO.CDIS=10");
-            GuaTxts.Add(";ENDFOLD");
-            GuaTxts.Add("");
-            GuaTxts.Add(";FOLD COMMANDS IN FOLD. SELECT EDIT/FOLDS/OPEN ALL FOLDS TO DISPLAY");
+            MotionTxts.Add(";FOLD LIN SPEED IS " + current_line_speed_m_s.MyToString(2) + " m/sec, INTERPOLATION SETTINGS IN FOLD");
+            MotionTxts.Add("$VEL.CP=" + current_line_speed_m_s.MyToString(2));
+            MotionTxts.Add("$ADVANCE=3");
+            MotionTxts.Add("$APO.CDIS=10");
+            MotionTxts.Add(";ENDFOLD");
+            MotionTxts.Add("");
+            MotionTxts.Add(";FOLD COMMANDS IN FOLD. SELECT EDIT/FOLDS/OPEN ALL FOLDS TO DISPLAY");
 
             // Add remaining commands.
             for (; i < CMDsComputed.Count; ++i)
             {
                 // Each remaining command goes through the shared speed state, so its speed lines
                 // depend on every command before it.
-                GuaTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
+                MotionTxts.AddRange(CMDToString(CMDsComputed[i], ref current_line_speed_m_s, ref current_joint_percent, max_joint_vel_line_m_s, max_joint_vel_rot_deg_s));
             }
 
-            GuaTxts.Add(";ENDFOLD");
-            GuaTxts.Add("END");
+            MotionTxts.Add(";ENDFOLD");
+            MotionTxts.Add("END");
 
             // Appends to the file the header just created, so the two writes must stay in this
             // order.
-            File.AppendAllLines(filedir + "\\" + mainfilename + ".src", GuaTxts);
+            File.AppendAllLines(filedir + "\\" + mainfilename + ".src", MotionTxts);
         }
     }
 }
